@@ -14,9 +14,9 @@ public class PhotoMode : MonoBehaviour
 
 	public virtual void HideGui()
 	{
-		// The panel is shown when the flag is true after flipping.
+		// The panel is shown while the GUI is not hidden.
 		hideGui = !hideGui;
-		if (hideGui)
+		if (!hideGui)
 			GuiPanel.SetActive(true);
 		else
 			GuiPanel.SetActive(false);

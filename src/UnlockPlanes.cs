@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public class UnclockPlanes : MonoBehaviour
+public class UnlockPlanes : MonoBehaviour
 {
 	public int[] missionsToUnlock;
 	
@@ -36,6 +36,11 @@ public class UnclockPlanes : MonoBehaviour
 		}
 		AchievementManager.Instance().SetProgress("ach_id00_unlockplane", this.count);
 		AchievementManager.Instance().SetProgress("ach_id01_unlockallplanes", this.count);
+	}
+	
+	public virtual bool IsPlaneLocked(int planeId)
+	{
+		return missionsToUnlock[planeId] > MissionManager.missionsUnlocked;
 	}
 	
 	[ContextMenu("ShowPopup")]

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Airplane : MonoBehaviour
+{
+	public float minHeight;
+
+	public float maxHeight;
+
+	public virtual void Update()
+	{
+		// Keeps the plane's height within the band.
+		Vector3 position = transform.position;
+		position.y = Math.Max(minHeight, Math.Min(maxHeight, position.y));
+		transform.position = position;
+	}
+}
