@@ -10,7 +10,6 @@ public class Airplane : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Keeps the plane's height within the band.
 		Vector3 position = transform.position;
 		position.y = Math.Max(minHeight, Math.Min(maxHeight, position.y));
 		transform.position = position;

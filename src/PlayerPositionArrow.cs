@@ -8,7 +8,6 @@ public class PlayerPositionArrow : MonoBehaviour
 
 	public virtual void OnMouseDown()
 	{
-		// Opens the view this arrow leads to.
 		targetView.SetActive(true);
 	}
 }
