@@ -60,7 +60,7 @@ namespace UnityEngine
 	}
 
 	public enum Space { World, Self }
-	public enum TouchPhase { Began, Ended }
+	public enum TouchPhase { Began }
 	public enum RuntimePlatform { LinuxPlayer, WindowsEditor }
 
 	public struct Touch
@@ -104,7 +104,6 @@ namespace UnityEngine
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			Debug.Log("Achievement " + achievementID + " progress " + progress);
-			callback?.Invoke(true);
 		}
 	}
 
