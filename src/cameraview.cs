@@ -29,14 +29,6 @@ public class cameraview : MonoBehaviour
 			webCamTexture.requestedWidth = 160;
 			webCamTexture.Play();// 	проигрыввем текстуру
 			if (screen)screen.renderer.material.mainTexture = webCamTexture;// 	отображаем текстуру на текстуре screen
-			w = webCamTexture.width;//получаем размеры камеры
-			h = webCamTexture.height;
-			aspect = 1f * h / w;// 	ratio экрана
-			scalex = 1f / w;
-			scaley = 1f / h;
-			// Samples about 50 columns per row; for a width of 160 the step is 3.
-			step = w/50;
-			if (step < 1)step = 1;
 		}
 		else
 		{
@@ -79,6 +71,18 @@ public class cameraview : MonoBehaviour
 	public virtual void Update()
 	{
 		if (!webCamTexture.didUpdateThisFrame)return;//	проверка обновлял ли текущий кадр
+		
+		if (w != webCamTexture.width || h != webCamTexture.height)
+		{	// the real size is known only once the first frame has come
+			w = webCamTexture.width;//получаем размеры камеры
+			h = webCamTexture.height;
+			aspect = 1f * h / w;// 	ratio экрана
+			scalex = 1f / w;
+			scaley = 1f / h;
+			// Samples about 50 columns per row; for a width of 160 the step is 3.
+			step = w/50;
+			if (step < 1)step = 1;
+		}
 		
 		ScanTexture();
 		

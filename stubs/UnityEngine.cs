@@ -411,8 +411,8 @@ namespace UnityEngine
 			this.requestedHeight = requestedHeight;
 		}
 
-		public int width => device.picture.GetLength(0);
-		public int height => device.picture.GetLength(1);
+		public int width => device.picture == null ? 16 : device.picture.GetLength(0);
+		public int height => device.picture == null ? 16 : device.picture.GetLength(1);
 		public bool didUpdateThisFrame => playing && device.frame == Time.frameCount;
 		public void Play() => playing = true;
 		public Color GetPixel(int x, int y) => device.picture[x, y];

@@ -399,6 +399,7 @@ public class JobTests
 		Color[,] picture = new Color[160, 90];
 		picture[30, 60] = new Color(0.8f, 0.1f, 0.1f);
 		picture[90, 60] = new Color(0.7f, 0.2f, 0.1f);
+		Frame();
 		device.Feed(picture);
 		Frame();
 		Assert.IsType<WebCamTexture>(view.screen.renderer.material.mainTexture);
