@@ -30,19 +30,19 @@ public class ScopeCamera : MonoBehaviour
 	public virtual void Update()
 	{
 		int i = 0;
-		Touch[] array = Input.touches;
+		Touch[] touches = Input.touches;
 		
 		// Only the first began-touch inside the collider toggles, so one frame never toggles
 		// twice.
-		for (int length = array.Length; i < length; i++)
+		for (int length = touches.Length; i < length; i++)
 		{
-			Touch val = array[i];
-			if (val.phase == TouchPhase.Began)
+			Touch touch = touches[i];
+			if (touch.phase == TouchPhase.Began)
 			{
-				Camera gUICam = PlanesManager.GetGUICam();
+				Camera guiCamera = PlanesManager.GetGUICam();
 				// Touch points are mapped through the GUI camera at depth 3, so the collider must
 				// sit in that camera's space.
-				Vector3 point = gUICam.ScreenToWorldPoint(new Vector3(val.position.x, val.position.y, 3f));
+				Vector3 point = guiCamera.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 3f));
 				
 				if (collid.bounds.Contains(point))
 				{
