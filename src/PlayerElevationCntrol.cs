@@ -14,13 +14,12 @@ public class PlayerElevationCntrol : MonoBehaviour
 	{
 		pPlayer = GameObject.Find("Player");
 
-		pAirplane = ((Airplane)(pPlayer.GetComponent(typeof(Airplane))));
+		pAirplane = (Airplane)pPlayer.GetComponent(typeof(Airplane));
 		pAirplane.minHeight = min;
 		pAirplane.maxHeight = max;
 		// Runs once: copies the band onto the player's Airplane, then removes this component,
 		// since only Start does any work.
 		Object.Destroy(this);
-		return;
 	}
 	
 	public virtual void Main()

@@ -21,7 +21,7 @@ public class RotateSlowly : MonoBehaviour
 	public virtual void Update()
 	{
 		// Speed is set after rotating, so a toggle takes effect on the next frame.
-		transform.Rotate(rotate, speed * Time.deltaTime, (!spaceWorld) ? Space.Self : Space.World);
+		transform.Rotate(rotate, speed * Time.deltaTime, spaceWorld ? Space.World : Space.Self);
 		if (fastRotate)
 			speed = 40f;
 		else

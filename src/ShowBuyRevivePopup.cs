@@ -38,13 +38,11 @@ public class ShowBuyRevivePopup : MonoBehaviour
             return;
         }
 
-        int i = PlayerPrefs.GetInt("ReviveUpdate", 0);
         // The stored number is saved before giving, so a failed give is not retried on the next
         // start.
-        if (i != update)
+        if (PlayerPrefs.GetInt("ReviveUpdate", 0) != update)
         {
-            i = update;
-            PlayerPrefs.SetInt("ReviveUpdate", i);
+            PlayerPrefs.SetInt("ReviveUpdate", update);
             PlayerPrefs.Save();
             shop.Give(ShopManager.ShopID.RespawnLives, liveCountToGive);
         }

@@ -22,14 +22,14 @@ public class UnlockPlanes : MonoBehaviour
 		{
 			// The per-index key is set to 1 the first time, so each plane's popup shows only once
 			// across sessions.
-			int open = (int)PlayerPrefs.GetInt((("PlaneUnlocked" + i)), 0);
+			int open = PlayerPrefs.GetInt("PlaneUnlocked" + i, 0);
 			if (open == 0)
 			{
-				PlayerPrefs.SetInt((("PlaneUnlocked" + i)), 1);
+				PlayerPrefs.SetInt("PlaneUnlocked" + i, 1);
 				PlayerPrefs.Save();
 				StartCoroutine_Auto(ShowPopup());
 			}
-			AchievementManager.Instance().SetProgress((("ach_id_grade_"+(i+1))), this.count);
+			AchievementManager.Instance().SetProgress("ach_id_grade_" + (i + 1), this.count);
 
 			// Index 0 is never counted, so with three reached entries count ends at 2.
 			if(i>0)count++;
