@@ -33,7 +33,7 @@ public class ShopManager
 	public ShopManager()
 	{
 		// Size must equal the number of ShopID values; the enum names double as store item IDs.
-		items = new int[9];
+		items = new int[ShopIDCount];
 		LoadItems();
 	}
 
@@ -48,7 +48,7 @@ public class ShopManager
 	{
 		int i = 0;
 		
-		for (int length = 9; i < length; i++)
+		for (int length = ShopIDCount; i < length; i++)
 		{
 			ShopID shopID = (ShopID)i;
 			try
